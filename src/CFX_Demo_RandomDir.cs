@@ -1,0 +1,22 @@
+/*
+ * Gives the object a random starting rotation, picking each Euler angle between min and max; by
+ * default only a random yaw varies.
+ */
+using UnityEngine;
+
+public class CFX_Demo_RandomDir : MonoBehaviour {
+
+	public Vector3 min = new Vector3(0,0,0);
+	public Vector3 max = new Vector3(0,360,0);
+
+	// Use this for initialization
+	void Start () {
+		
+		transform.eulerAngles = new Vector3(
+			Random.Range(min.x, max.x),
+			Random.Range(min.y, max.y),
+			Random.Range(min.z, max.z)
+		);
+		
+	}
+}
