@@ -25,6 +25,9 @@ namespace UnityEngine
         internal static double now;
         internal static int frame;
 
+        // Whether a time has come, allowing for frame steps that add up in float.
+        internal static bool Due(double at) => now >= at - 1e-6;
+
         // Every object in the loaded scene, in the order made.
         public static IReadOnlyList<GameObject> Objects => objects;
 
@@ -54,7 +57,7 @@ namespace UnityEngine
             foreach (var invoke in invokes.ToList())
             {
                 if (invoke.owner.gameObject.destroyed) invokes.Remove(invoke);
-                else if (now >= invoke.at)
+                else if (Due(invoke.at))
                 {
                     invoke.at += invoke.every;
                     Send(invoke.owner, invoke.method);
@@ -62,7 +65,7 @@ namespace UnityEngine
             }
             foreach (var destroy in destroys.ToList())
             {
-                if (destroy.at > now) continue;
+                if (!Due(destroy.at)) continue;
                 destroys.Remove(destroy);
                 destroy.target.transform.Attach(null);
                 foreach (var gone in destroy.target.Family()) gone.destroyed = true;

@@ -155,7 +155,7 @@ namespace UnityEngine
             routines.Push(routine);
         }
 
-        internal bool ready => Engine.frame > lastFrame && Engine.now >= resumeAt;
+        internal bool ready => Engine.frame > lastFrame && Engine.Due(resumeAt);
 
         // Runs to the next yield: null waits a frame, WaitForSeconds its time, an IEnumerator runs nested.
         internal void Step()
