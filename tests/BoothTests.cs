@@ -58,7 +58,7 @@ public class BoothTests : Play
         Assert.NotEqual(start, target.position);
         Assert.True(game.GetComponent<AudioSource>().isPlaying);
         Assert.InRange(Count("Pellet(Clone)"), 16, 18);
-        Assert.InRange(game.score, 20, Count("Pellet(Clone)") + 19);
+        Assert.InRange(game.score, 20, 35);  // one a pellet at most: 35 are fired in 2.1 s
         Type("hold Horizontal 1");
         Wait(0.1f);
         Type("hold Horizontal 0");

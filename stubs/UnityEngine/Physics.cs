@@ -10,9 +10,8 @@ namespace UnityEngine
     public enum RigidbodyConstraints
     {
         None = 0,
-        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
         FreezePosition = 14,
+        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
     }
 
     public struct Bounds
@@ -63,7 +62,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+        public static Vector3 gravity { get; } = new Vector3(0, -9.81f, 0);
 
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
