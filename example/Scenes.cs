@@ -165,7 +165,6 @@ public static class Scenes
         var game = booth.AddComponent<WaterMinigame>();
         booth.AddComponent<AudioSource>();
         game.UI = ui;
-        game.tiltSpeed = 50;
         game.waterPellet = pellet;
         var gun = Make("Water Gun", booth, Ahead(facing, 1.7f, 1.5f));
         gun.transform.rotation = Quaternion.Euler(30, facing, 0);

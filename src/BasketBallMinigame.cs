@@ -85,10 +85,10 @@ public class BasketBallMinigame : MonoBehaviour
         float powerMove = Power * powerSpeed * Time.deltaTime;
 
         arrow.transform.Rotate(tilt, 0, 0, Space.Self);
-        arrow.transform.localScale = new Vector3(arrow.transform.localScale.x, arrow.transform.localScale.y, arrow.transform.localScale.z + powerMove);
+        arrow.transform.localScale = new Vector3(arrow.transform.localScale.x, arrow.transform.localScale.y, Mathf.Max(arrow.transform.localScale.z + powerMove, starterArrow.localScale.z));
 
 
-        force = (arrow.transform.localScale.z + powerMove) * 3;
+        force = arrow.transform.localScale.z * 3;
     }
 
     public void print()

@@ -124,8 +124,8 @@ public class GameHandler : MonoBehaviour
         Cursor.visible = true;
         audio.Stop();
 
-        // The winner is read from the crown state that UpdateCrown left behind. Whenever Player
-        // 1's crown is inactive, including when neither crown shows, Player 2 is declared.
+        // The winner is read from the crown state that UpdateCrown left behind. When neither crown
+        // shows, the match is a draw.
         if(P1Crown.activeSelf)
         {
             P1WinImg.SetActive(true);
@@ -133,11 +133,18 @@ public class GameHandler : MonoBehaviour
             winnerText.text = "Player 1 Wins!";
         }
 
-        else
+        else if(P2Crown.activeSelf)
         {
             P2WinImg.SetActive(true);
             P1WinImg.SetActive(false);
             winnerText.text = "Player 2 Wins!";
+        }
+
+        else
+        {
+            P1WinImg.SetActive(false);
+            P2WinImg.SetActive(false);
+            winnerText.text = "It's a Draw!";
         }
     }
 

@@ -52,9 +52,9 @@ public class Player2Movement : MonoBehaviour
 
 void Start()
 {
-    PBHammer = PBHammer = PBWater = PBMole = PBRing = 0;
+    PBHammer = PBWater = PBMole = PBRing = PBBasket = 0;
     // Ensure the camera parent is set to the player object, making the camera a child
-    cameraParent = cameraTransform.parent;
+    cameraParent = cameraTransform != null ? cameraTransform.parent : null;
 
     // Get the Rigidbody component attached to the player
     rb = GetComponent<Rigidbody>();
@@ -190,7 +190,7 @@ void Start()
     void OnTriggerEnter(Collider other)
     {
         if (other.transform.parent.tag == "Minigame"){
-            if(other.gameObject.tag != "MinigameObj"){
+            if(other.gameObject.tag != "MinigameObj" && other.GetComponent<EntranceColliderHandler>() != null){
                 inMinigameBounds = true;
                 entranceColliderHandler = other.GetComponent<EntranceColliderHandler>();
                 minigameTranform = entranceColliderHandler.cameraPos;

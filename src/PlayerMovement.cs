@@ -53,14 +53,14 @@ public class PlayerMovement : MonoBehaviour
 
     void Start()
     {
-            PBHammer = PBHammer = PBWater = PBMole = PBRing = 0;
+            PBHammer = PBWater = PBMole = PBRing = PBBasket = 0;
         string[] joystickNames = Input.GetJoystickNames();
         for (int i = 0; i < joystickNames.Length; i++)
         {
             Debug.Log(joystickNames[i]);
         }
         // Ensure the camera parent is set to the player object, making the camera a child
-        cameraParent = cameraTransform.parent;
+        cameraParent = cameraTransform != null ? cameraTransform.parent : null;
 
         // Get the Rigidbody component attached to the player
         rb = GetComponent<Rigidbody>();
@@ -192,7 +192,7 @@ public class PlayerMovement : MonoBehaviour
     
     void OnTriggerEnter(Collider other)
     {
-        if (other.transform.parent.tag == "Minigame"){
+        if (other.transform.parent.tag == "Minigame" && other.GetComponent<EntranceColliderHandler>() != null){
             inMinigameBounds = true;
             entranceColliderHandler = other.GetComponent<EntranceColliderHandler>();
             minigameTranform = entranceColliderHandler.cameraPos;

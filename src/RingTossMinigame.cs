@@ -88,8 +88,8 @@ public class RingTossMinigame : MonoBehaviour
 
         arrow.transform.Rotate(0, tiltDeltaX, 0, Space.World);
 
-        arrow.transform.localScale = new Vector3(arrow.transform.localScale.x, arrow.transform.localScale.y, arrow.transform.localScale.z + powerDelta);
-        force = ((arrow.transform.localScale.z + powerDelta) * 2);
+        arrow.transform.localScale = new Vector3(arrow.transform.localScale.x, arrow.transform.localScale.y, Mathf.Max(arrow.transform.localScale.z + powerDelta, starterArrow.localScale.z));
+        force = (arrow.transform.localScale.z * 2);
     }
 
     public void print(){

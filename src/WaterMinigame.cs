@@ -14,7 +14,7 @@ public class WaterMinigame : MonoBehaviour
     Player2Movement player2move;
 
     bool isMinigameActive;
-    public float tiltSpeed = 1.000001e6f; // how quickly the gun will tilt
+    public float tiltSpeed = 50f; // how quickly the gun will tilt
     public float maxTiltAngle = -245f; // Maximum tilt angles
 
     public Transform waterSpawn; // Where water pellets will spawn

@@ -91,6 +91,28 @@ public class BoothTests : Play
     }
 
     [Fact]
+    public void PowerHeldDownNeverShortensAnArrowBelowItsStartOrThrowsBackwards()
+    {
+        Enter("Player", "Basketball");
+        Enter("Player2", "RingToss");
+        var hoopArrow = Find("Basketball/Arrow").transform;
+        var ringArrow = Find("RingToss/Arrow").transform;
+        Type("hold Power -1");
+        Type("hold Power2 -1");
+        Wait(2);
+        Type("hold Power 0");
+        Type("hold Power2 0");
+        Assert.Equal(1, hoopArrow.localScale.z);
+        Assert.Equal(1, ringArrow.localScale.z);
+        Type("press Fire");
+        Type("press Fire2");
+        Assert.True(Dot(Find<Rigidbody>("Ball(Clone)").linearVelocity, hoopArrow.forward) > 0);
+        Assert.True(Dot(Find<Rigidbody>("RingToss/Ring(Clone)").linearVelocity, ringArrow.forward) > 0);
+    }
+
+    static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+
+    [Fact]
     public void HitsDoNotCountWhileABoothIsIdle()
     {
         var hoop = Find("Basketball/Hoop").transform;

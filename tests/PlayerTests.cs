@@ -95,5 +95,20 @@ public class PlayerTests : Play
         Assert.False(Dog.isMinigameActive);
     }
 
+    [Fact]
+    public void ATriggerThatIsNoEntranceLeavesEachPlayersBoothAlone()
+    {
+        var entrance = Find<EntranceColliderHandler>("Basketball/Entrance");
+        foreach (var player in new[] { "Player", "Player2" })
+        {
+            Find(player).transform.position = Find("Basketball").transform.position;
+            Wait(0.02f);
+            Find(player).transform.position = Find("Basketball/Hoop").transform.position;
+            Wait(0.02f);
+        }
+        Assert.Same(entrance, Cat.entranceColliderHandler);
+        Assert.Same(entrance, Dog.entranceColliderHandler);
+    }
+
     static float Vector3Distance(Vector3 a, Vector3 b) => (float)System.Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
 }
