@@ -18,7 +18,7 @@ public class Target : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.Translate(velocity * speed * Time.deltaTime, Space.World);
+        transform.Translate(velocity * Time.deltaTime, Space.World);
         CheckBounds();
     }
 
