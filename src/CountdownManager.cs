@@ -84,7 +84,7 @@ public class CountdownManager : MonoBehaviour
             yield return null;
         }
         // The colour must be reset after the fade, or the next number would be drawn invisible.
-        text.color = new Color(originalColor.r, originalColor.g, originalColor.b, originalColor.a); // Make text visible again for the next step
+        text.color = originalColor; // Make text visible again for the next step
 
         // Shrink to default size
         text.transform.localScale = Vector3.one * startScale; // Return to normal scale

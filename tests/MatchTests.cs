@@ -74,21 +74,13 @@ public class MatchTests : Play
     }
 
     [Fact]
-    public void AMatchThatEndsWithNoCrownIsADraw()
-    {
-        Fairground();
-        Find<GameHandler>("Game Handler").timeRemaining = 0.01f;
-        Wait(0.04f);
-        Assert.Equal("It's a Draw!", Text("Winner Canvas/Winner Text"));
-        Assert.False(Find("Winner Canvas/P1 Win").activeSelf || Find("Winner Canvas/P2 Win").activeSelf);
-    }
-
-    [Fact]
-    public void TheWinnerCanvasFadesInAndItsMenuButtonLoadsTheMenu()
+    public void AMatchWithNoCrownEndsInADrawOnAWinnerCanvasThatFadesInAndLeadsToTheMenu()
     {
         Fairground();
         Find<GameHandler>("Game Handler").timeRemaining = 1;
         Wait(1.1f);
+        Assert.Equal("It's a Draw!", Text("Winner Canvas/Winner Text"));
+        Assert.False(Find("Winner Canvas/P1 Win").activeSelf || Find("Winner Canvas/P2 Win").activeSelf);
         var canvas = Find<CanvasGroup>("Winner Canvas");
         Assert.True(canvas.alpha < 0.1f);
         Wait(1);
