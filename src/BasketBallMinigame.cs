@@ -38,8 +38,7 @@ public class BasketBallMinigame : MonoBehaviour
         shootTransform = new Vector3(this.basketball.position.x, this.basketball.position.y + 1.0f, this.basketball.position.z) + this.basketball.right * 0.2f;
         arrow.transform.position = shootTransform;
 
-        GameObject StarterArrow = new GameObject("StarterArrow");
-        starterArrow = StarterArrow.transform;
+        starterArrow = new GameObject("StarterArrow").transform;
         starterArrow.transform.SetPositionAndRotation(arrow.transform.position, arrow.transform.rotation);
         starterArrow.transform.localScale = arrow.transform.localScale;
 

@@ -32,8 +32,7 @@ public class MoleMinigame : MonoBehaviour
         this.hammer = transform.GetChild(3).gameObject;
         particles = transform.GetChild(4).gameObject;
 
-        GameObject StarterArrow = new GameObject("StarterArrow");
-        starterArrow = StarterArrow.transform;
+        starterArrow = new GameObject("StarterArrow").transform;
         starterArrow.transform.SetPositionAndRotation(hammer.transform.position, hammer.transform.rotation);
         starterArrow.transform.localScale = hammer.transform.localScale;
     }

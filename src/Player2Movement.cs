@@ -113,8 +113,8 @@ void Start()
             if (!isMinigameActive)
             {
             // Camera control (mouse) in Update (still fine here)
-                float mouseX = Input.GetAxis("Mouse X2") * mouseSensitivity * Time.deltaTime;;
-                float mouseY = Input.GetAxis("Mouse Y2") * mouseSensitivity * Time.deltaTime;;
+                float mouseX = Input.GetAxis("Mouse X2") * mouseSensitivity * Time.deltaTime;
+                float mouseY = Input.GetAxis("Mouse Y2") * mouseSensitivity * Time.deltaTime;
 
                 // Adjust yaw and pitch
                 yaw += mouseX;

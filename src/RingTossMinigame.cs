@@ -48,8 +48,7 @@ public class RingTossMinigame : MonoBehaviour
         entranceColliderHandler = transform.GetChild(2).GetComponent<EntranceColliderHandler>();
         ring = transform.GetChild(0);
         arrow = transform.GetChild(4).gameObject;
-        GameObject tempArrow = new GameObject("StarterArrow");
-        starterArrow = tempArrow.transform;
+        starterArrow = new GameObject("StarterArrow").transform;
         starterArrow.transform.SetPositionAndRotation(arrow.transform.position, arrow.transform.rotation);
         starterArrow.transform.localScale = arrow.transform.localScale;
         particles = transform.GetChild(5).gameObject;

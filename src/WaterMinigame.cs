@@ -43,8 +43,7 @@ public class WaterMinigame : MonoBehaviour
 
         currentRotation = waterGun.transform.localEulerAngles;
 
-        GameObject newObject = new GameObject("StarterArrow");
-        starterArrow = newObject.transform;
+        starterArrow = new GameObject("StarterArrow").transform;
 
         starterArrow.transform.SetPositionAndRotation(waterGun.transform.position, waterGun.transform.rotation);
         starterArrow.transform.localScale = waterGun.transform.localScale;
