@@ -26,8 +26,8 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour {
 			{
 				// Passing true also stops child particle systems.
 				GetComponent<ParticleSystem>().Stop(true);
-				CFX_Demo_Translate childComponent = gameObject.GetComponent<CFX_Demo_Translate>();
-				if (childComponent != null) { childComponent.enabled = false; }
+				CFX_Demo_Translate translateComponent = gameObject.GetComponent<CFX_Demo_Translate>();
+				if (translateComponent != null) { translateComponent.enabled = false; }
 			}
 		}
 	}

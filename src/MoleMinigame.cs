@@ -19,7 +19,7 @@ public class MoleMinigame : MonoBehaviour
     public GameObject? particles;
     public GameObject? UI;
     TextMeshProUGUI? playerUIscore;
-    Transform? starterArrow;
+    Transform? starterHammer;
     bool isSwinging;
 
     // Start is called once before the first execution of Update after the MonoBehaviour is created
@@ -32,9 +32,9 @@ public class MoleMinigame : MonoBehaviour
         this.hammer = transform.GetChild(3).gameObject;
         particles = transform.GetChild(4).gameObject;
 
-        starterArrow = new GameObject("StarterArrow").transform;
-        starterArrow.transform.SetPositionAndRotation(hammer.transform.position, hammer.transform.rotation);
-        starterArrow.transform.localScale = hammer.transform.localScale;
+        starterHammer = new GameObject("StarterArrow").transform;
+        starterHammer.transform.SetPositionAndRotation(hammer.transform.position, hammer.transform.rotation);
+        starterHammer.transform.localScale = hammer.transform.localScale;
     }
 
     // Update is called once per frame
@@ -154,8 +154,8 @@ public class MoleMinigame : MonoBehaviour
 
         Debug.Log($"Spacebar presses during minigame: {score}");
 
-        hammer.transform.SetPositionAndRotation(starterArrow.position, starterArrow.rotation);
-        hammer.transform.localScale = starterArrow.localScale;
+        hammer.transform.SetPositionAndRotation(starterHammer.position, starterHammer.rotation);
+        hammer.transform.localScale = starterHammer.localScale;
 
         particles.SetActive(true);
 

@@ -28,7 +28,7 @@ public class WaterMinigame : MonoBehaviour
     public GameObject UI;
     private TextMeshProUGUI playerUIscore;
 
-    private Transform starterArrow;
+    private Transform starterGun;
     private AudioSource audio;
 
     
@@ -43,10 +43,10 @@ public class WaterMinigame : MonoBehaviour
 
         currentRotation = waterGun.transform.localEulerAngles;
 
-        starterArrow = new GameObject("StarterArrow").transform;
+        starterGun = new GameObject("StarterArrow").transform;
 
-        starterArrow.transform.SetPositionAndRotation(waterGun.transform.position, waterGun.transform.rotation);
-        starterArrow.transform.localScale = waterGun.transform.localScale;
+        starterGun.transform.SetPositionAndRotation(waterGun.transform.position, waterGun.transform.rotation);
+        starterGun.transform.localScale = waterGun.transform.localScale;
 
         entranceColliderHandler = transform.GetChild(2).GetComponent<EntranceColliderHandler>();
 
@@ -145,8 +145,8 @@ public class WaterMinigame : MonoBehaviour
         particles.SetActive(true);
         audio.Stop();
 
-        waterGun.transform.SetPositionAndRotation(starterArrow.position, starterArrow.rotation);
-        waterGun.transform.localScale = starterArrow.localScale;
+        waterGun.transform.SetPositionAndRotation(starterGun.position, starterGun.rotation);
+        waterGun.transform.localScale = starterGun.localScale;
         
 
         if(player.tag == "Player"){
