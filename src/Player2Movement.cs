@@ -27,7 +27,7 @@ public class Player2Movement : MonoBehaviour
     public bool isMinigameActive;
     private bool inMinigameBounds;
     public EntranceColliderHandler entranceColliderHandler;
-    private Transform minigameTranform;
+    private Transform minigameTransform;
 
     WaterMinigame Wminigame;
     HammerMinigame Hminigame;
@@ -135,7 +135,7 @@ void Start()
                             transform.rotation = Quaternion.Euler(0, 346f, 0);
                             initialCameraPosition = maincam.transform.position;
                             initialCameraRotation = maincam.transform.rotation;
-                            StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                            StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                             Hminigame = entranceColliderHandler.gameObject.GetComponentInParent<HammerMinigame>();
                             minigameTimer.StartCountdown(5f);
                             Hminigame.BeginMinigame(this.gameObject);
@@ -146,7 +146,7 @@ void Start()
                             transform.rotation = Quaternion.Euler(0, 56f, 0);
                             initialCameraPosition = maincam.gameObject.transform.position;
                             initialCameraRotation = maincam.gameObject.transform.rotation;
-                            StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                            StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                             Wminigame = entranceColliderHandler.gameObject.GetComponentInParent<WaterMinigame>();
                             minigameTimer.StartCountdown(10f);
                             Wminigame.BeginMinigame(this.gameObject);
@@ -156,7 +156,7 @@ void Start()
                                 transform.rotation = Quaternion.Euler(0, 244.599f, 0);
                                initialCameraPosition = maincam.gameObject.transform.position;
                                initialCameraRotation = maincam.gameObject.transform.rotation;
-                               StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                               StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                                 Bminigame = entranceColliderHandler.gameObject.GetComponentInParent<BasketBallMinigame>();
                                 minigameTimer.StartCountdown(15f);
                                 Bminigame.BeginMinigame(this.gameObject);
@@ -166,7 +166,7 @@ void Start()
                                 transform.rotation = Quaternion.Euler(0, 188f, 0);
                                 initialCameraPosition = maincam.gameObject.transform.position;
                                 initialCameraRotation = maincam.gameObject.transform.rotation;
-                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                                 Mminigame = entranceColliderHandler.gameObject.GetComponentInParent<MoleMinigame>();
                                 minigameTimer.StartCountdown(15f);
                                 Mminigame.BeginMinigame(this.gameObject);
@@ -176,7 +176,7 @@ void Start()
                                 transform.rotation = Quaternion.Euler(0, 150f, 0);
                                 initialCameraPosition = maincam.gameObject.transform.position;
                                 initialCameraRotation = maincam.gameObject.transform.rotation;
-                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                                 Rminigame = entranceColliderHandler.gameObject.GetComponentInParent<RingTossMinigame>();
                                 minigameTimer.StartCountdown(15f);
                                 Rminigame.BeginMinigame(this.gameObject);
@@ -193,7 +193,7 @@ void Start()
             if(other.gameObject.tag != "MinigameObj" && other.GetComponent<EntranceColliderHandler>() != null){
                 inMinigameBounds = true;
                 entranceColliderHandler = other.GetComponent<EntranceColliderHandler>();
-                minigameTranform = entranceColliderHandler.cameraPos;
+                minigameTransform = entranceColliderHandler.cameraPos;
             }
         }
     }
@@ -278,7 +278,7 @@ void Start()
                 }
             break;
         }
-        StartCoroutine(SmoothTransition(minigameTranform.position, minigameTranform.rotation, initialCameraPosition, initialCameraRotation, true));
+        StartCoroutine(SmoothTransition(minigameTransform.position, minigameTransform.rotation, initialCameraPosition, initialCameraRotation, true));
         entranceColliderHandler.inUse = false;
         rb.constraints = RigidbodyConstraints.None;
         rb.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;

@@ -30,7 +30,7 @@ public class PlayerMovement : MonoBehaviour
     public bool isMinigameActive = false;
     public bool inMinigameBounds;
     public EntranceColliderHandler entranceColliderHandler;
-    private Transform minigameTranform;
+    private Transform minigameTransform;
 
     WaterMinigame Wminigame;
     HammerMinigame Hminigame;
@@ -139,7 +139,7 @@ public class PlayerMovement : MonoBehaviour
                                 transform.rotation = Quaternion.Euler(0, 346f, 0);
                                 initialCameraPosition = maincam.transform.position;
                                 initialCameraRotation = maincam.transform.rotation;
-                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                                 Hminigame = entranceColliderHandler.gameObject.GetComponentInParent<HammerMinigame>();
                                 minigameTimer.StartCountdown(5f);
                                 Hminigame.BeginMinigame(this.gameObject);
@@ -150,7 +150,7 @@ public class PlayerMovement : MonoBehaviour
                             transform.rotation = Quaternion.Euler(0, 56f, 0);
                             initialCameraPosition = maincam.gameObject.transform.position;
                             initialCameraRotation = maincam.gameObject.transform.rotation;
-                            StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                            StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                             Wminigame = entranceColliderHandler.gameObject.GetComponentInParent<WaterMinigame>();
                             minigameTimer.StartCountdown(10f);
                             Wminigame.BeginMinigame(this.gameObject);
@@ -160,7 +160,7 @@ public class PlayerMovement : MonoBehaviour
                                 transform.rotation = Quaternion.Euler(0, 244.599f, 0);
                                initialCameraPosition = maincam.gameObject.transform.position;
                                initialCameraRotation = maincam.gameObject.transform.rotation;
-                               StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                               StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                                 Bminigame = entranceColliderHandler.gameObject.GetComponentInParent<BasketBallMinigame>();
                                 minigameTimer.StartCountdown(15f);
                                 Bminigame.BeginMinigame(this.gameObject);
@@ -170,7 +170,7 @@ public class PlayerMovement : MonoBehaviour
                                 transform.rotation = Quaternion.Euler(0, 188f, 0);
                                 initialCameraPosition = maincam.gameObject.transform.position;
                                 initialCameraRotation = maincam.gameObject.transform.rotation;
-                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                                 Mminigame = entranceColliderHandler.gameObject.GetComponentInParent<MoleMinigame>();
                                 minigameTimer.StartCountdown(15f);
                                 Mminigame.BeginMinigame(this.gameObject);
@@ -180,7 +180,7 @@ public class PlayerMovement : MonoBehaviour
                                 transform.rotation = Quaternion.Euler(0, 150f, 0);
                                 initialCameraPosition = maincam.gameObject.transform.position;
                                 initialCameraRotation = maincam.gameObject.transform.rotation;
-                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTranform.position, minigameTranform.rotation, false));
+                                StartCoroutine(SmoothTransition(initialCameraPosition, initialCameraRotation, minigameTransform.position, minigameTransform.rotation, false));
                                 Rminigame = entranceColliderHandler.gameObject.GetComponentInParent<RingTossMinigame>();
                                 minigameTimer.StartCountdown(15f);
                                 Rminigame.BeginMinigame(this.gameObject);
@@ -195,7 +195,7 @@ public class PlayerMovement : MonoBehaviour
         if (other.transform.parent.tag == "Minigame" && other.GetComponent<EntranceColliderHandler>() != null){
             inMinigameBounds = true;
             entranceColliderHandler = other.GetComponent<EntranceColliderHandler>();
-            minigameTranform = entranceColliderHandler.cameraPos;
+            minigameTransform = entranceColliderHandler.cameraPos;
         }
     }
 
@@ -279,7 +279,7 @@ public class PlayerMovement : MonoBehaviour
                 }
             break;
         }
-        StartCoroutine(SmoothTransition(minigameTranform.position, minigameTranform.rotation, initialCameraPosition, initialCameraRotation, true));
+        StartCoroutine(SmoothTransition(minigameTransform.position, minigameTransform.rotation, initialCameraPosition, initialCameraRotation, true));
         entranceColliderHandler.inUse = false;
         rb.constraints = RigidbodyConstraints.None;
         rb.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
