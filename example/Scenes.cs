@@ -1,7 +1,7 @@
-// The two scenes that Unity would load from scene files, built in code as ../shared/scenes.md lists
-// them: only the objects, tags and child indices that the scripts look up, wired as the Inspector
-// would. Art is left out. Each booth's contents stand in front of the spot and facing that
-// PlayerMovement gives the player there, placed so that the scripts' own forces reach them.
+// The two scenes that Unity would load from scene files, built in code: only the objects, tags
+// and child indices that the scripts look up, wired as the Inspector would. Art is left out. Each
+// booth's contents stand in front of the spot and facing that PlayerMovement gives the player
+// there, placed so that the scripts' own forces reach them.
 using Cydelor.StarPack;
 using TMPro;
 using UnityEngine;
